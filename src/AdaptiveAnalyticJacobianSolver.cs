@@ -59,6 +59,13 @@ namespace IntelODESolverLibrary
 		}
 
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+		public virtual bool ExpressionEvaluation(SMath.Manager.Term value, SMath.Manager.Term[][] args, ref SMath.Math.Store context, ref SMath.Manager.Term[] result)
+		{
+			// Hands the call to dodesol_rkm9mka with the user's Jacobi matrix.
+			return SolverCall.Evaluate(args, ref context, ref result, Native.Dodesol.dodesol_rkm9mka);
+		}
+
+		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 		public virtual bool NumericEvaluation(SMath.Manager.Term value, SMath.Math.Numeric.TNumber[] args, ref SMath.Math.Numeric.TNumber result)
 		{
 			// Always returns true and does not assign result, so the caller's value passes through

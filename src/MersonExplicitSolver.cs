@@ -59,6 +59,13 @@ namespace IntelODESolverLibrary
 		}
 
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+		public virtual bool ExpressionEvaluation(SMath.Manager.Term value, SMath.Manager.Term[][] args, ref SMath.Math.Store context, ref SMath.Manager.Term[] result)
+		{
+			// Hands the call to dodesol_rkm9st, which needs no user Jacobi matrix.
+			return SolverCall.Evaluate(args, ref context, ref result, (ref t, t_end, y, rhs, jacmat, ref h, hm, ep, tr, ref ierr) => Native.Dodesol.dodesol_rkm9st(ref t, t_end, y, rhs, ref h, hm, ep, tr, ref ierr));
+		}
+
+		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 		public virtual bool NumericEvaluation(SMath.Manager.Term value, SMath.Math.Numeric.TNumber[] args, ref SMath.Math.Numeric.TNumber result)
 		{
 			// Always signals success without writing result, which keeps the caller's value.
