@@ -39,10 +39,12 @@ namespace Native
 			while (t < t_end)
 			{
 				double step = System.Math.Min(h, t_end - t);
-				double[,] jacobian = mode == 0 ? null : Dodesol.Jacobian(t, y, rhs, jacmat);
+				// f(t, y) serves both the Jacobi matrix and the step's first stage.
+				double[] f = Dodesol.F(rhs, t, y);
+				double[,] jacobian = mode == 0 ? null : Dodesol.Jacobian(t, y, f, rhs, jacmat);
 				bool implicitStep = mode == 1 || (mode == 2 && step * Dodesol.NormInf(jacobian) > 3.5);
 				double[] error;
-				double[] next = implicitStep ? Dodesol.Rosenbrock(t, y, step, rhs, jacobian, out error) : Dodesol.Merson(t, y, step, rhs, out error);
+				double[] next = implicitStep ? Dodesol.Rosenbrock(t, y, f, step, rhs, jacobian, out error) : Dodesol.Merson(t, y, f, step, rhs, out error);
 				double norm = 0;
 				for (int i = 0; i < y.Length; i++)
 				{
@@ -84,9 +86,8 @@ namespace Native
 			return result;
 		}
 
-		private static double[] Merson(double t, double[] y, double h, System.Action<double, double[], double[]> rhs, out double[] error)
+		private static double[] Merson(double t, double[] y, double[] k1, double h, System.Action<double, double[], double[]> rhs, out double[] error)
 		{
-			double[] k1 = Dodesol.F(rhs, t, y);
 			double[] k2 = Dodesol.F(rhs, t + h / 3, Dodesol.Sum(y, h, new double[] { 1.0 / 3 }, k1));
 			double[] k3 = Dodesol.F(rhs, t + h / 3, Dodesol.Sum(y, h, new double[] { 1.0 / 6, 1.0 / 6 }, k1, k2));
 			double[] k4 = Dodesol.F(rhs, t + h / 2, Dodesol.Sum(y, h, new double[] { 1.0 / 8, 3.0 / 8 }, k1, k3));
@@ -97,7 +98,7 @@ namespace Native
 
 		// (I - g*h*J) k1 = f(t, y); (I - g*h*J) k2 = f(t + h, y + h*k1) - 2*k1;
 		// y + h*(3/2 k1 + 1/2 k2), against the first-order y + h*k1.
-		private static double[] Rosenbrock(double t, double[] y, double h, System.Action<double, double[], double[]> rhs, double[,] jacobian, out double[] error)
+		private static double[] Rosenbrock(double t, double[] y, double[] f, double h, System.Action<double, double[], double[]> rhs, double[,] jacobian, out double[] error)
 		{
 			int n = y.Length;
 			double gamma = 1 + 1 / System.Math.Sqrt(2);
@@ -109,14 +110,14 @@ namespace Native
 					w[i, j] = (i == j ? 1 : 0) - gamma * h * jacobian[i, j];
 				}
 			}
-			double[] k1 = Dodesol.Solve(w, Dodesol.F(rhs, t, y));
+			double[] k1 = Dodesol.Solve(w, f);
 			double[] k2 = Dodesol.Solve(w, Dodesol.Sum(Dodesol.F(rhs, t + h, Dodesol.Sum(y, h, new double[] { 1 }, k1)), 1, new double[] { -2 }, k1));
 			error = Dodesol.Sum(new double[n], h, new double[] { 0.5, 0.5 }, k1, k2);
 			return Dodesol.Sum(y, h, new double[] { 1.5, 0.5 }, k1, k2);
 		}
 
 		// J[i, j] = df_i/dy_j, from jacmat (column-wise) or by forward differences.
-		private static double[,] Jacobian(double t, double[] y, System.Action<double, double[], double[]> rhs, System.Action<double, double[], double[]> jacmat)
+		private static double[,] Jacobian(double t, double[] y, double[] f, System.Action<double, double[], double[]> rhs, System.Action<double, double[], double[]> jacmat)
 		{
 			int n = y.Length;
 			double[] a = new double[n * n];
@@ -126,7 +127,6 @@ namespace Native
 			}
 			else
 			{
-				double[] f = Dodesol.F(rhs, t, y);
 				for (int j = 0; j < n; j++)
 				{
 					double[] shifted = (double[])y.Clone();
