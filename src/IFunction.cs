@@ -9,8 +9,8 @@ namespace IntelODESolverLibrary
         SMath.Manager.Term Info { get; }
         SMath.Manager.TermInfo GetTermInfo(string lang);
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        bool ExpressionEvaluation(SMath.Manager.Term p0, SMath.Manager.Term[][] p1, ref SMath.Math.Store p2, ref SMath.Manager.Term[] p3);
+        bool ExpressionEvaluation(SMath.Manager.Term value, SMath.Manager.Term[][] args, ref SMath.Math.Store context, ref SMath.Manager.Term[] result);
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        bool NumericEvaluation(SMath.Manager.Term p0, SMath.Math.Numeric.TNumber[] p1, ref SMath.Math.Numeric.TNumber p2);
+        bool NumericEvaluation(SMath.Manager.Term value, SMath.Math.Numeric.TNumber[] args, ref SMath.Math.Numeric.TNumber result);
     }
 }
