@@ -38,11 +38,10 @@ namespace IntelODESolverLibrary
 		{
 			string description = null;
 			SMath.Manager.ArgumentInfo[] arginfo = null;
-			SMath.Manager.ArgumentInfo[] arginfo2 = null;
 
 			description = "A specialized routine for solving ODE systems with a variable or a priori unknown stiffness; automatically chooses the explicit or implicit scheme in every step. The user must provide a routine for numerical or analytical computation of the Jacobi matrix.";
 			// Five slots whose order matters: output at 0, inputs at 1 to 3, flags at 4.
-			arginfo2 = (arginfo = new SMath.Manager.ArgumentInfo[5]);
+			arginfo = new SMath.Manager.ArgumentInfo[5];
 
 			arginfo[0] = new SMath.Manager.ArgumentInfo(SMath.Manager.ArgumentSections.SectionOut);
 			arginfo[1] = new SMath.Manager.ArgumentInfo(SMath.Manager.ArgumentSections.SectionIn);

@@ -38,11 +38,10 @@ namespace IntelODESolverLibrary
 		{
 			string description = null;
 			SMath.Manager.ArgumentInfo[] arginfo = null;
-			SMath.Manager.ArgumentInfo[] arginfo2 = null;
 
 			description = "A specialized routine for solving non-stiff and middle-stiff ODE systems using the explicit method, which is based on the 4th order Merson’s method and the 1st order multistage method of up to and including 9 stages with stability control.";
 			// Five ordered slots: output first, inputs next, flags last.
-			arginfo2 = (arginfo = new SMath.Manager.ArgumentInfo[5]);
+			arginfo = new SMath.Manager.ArgumentInfo[5];
 
 			arginfo[0] = new SMath.Manager.ArgumentInfo(SMath.Manager.ArgumentSections.SectionOut);
 			arginfo[1] = new SMath.Manager.ArgumentInfo(SMath.Manager.ArgumentSections.SectionIn);

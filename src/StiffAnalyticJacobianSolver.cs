@@ -38,12 +38,11 @@ namespace IntelODESolverLibrary
 		{
 			string description = null;
 			SMath.Manager.ArgumentInfo[] arginfo = null;
-			SMath.Manager.ArgumentInfo[] arginfo2 = null;
 
 			description = "A specialized routine for solving stiff ODE systems using the implicit method based on L-stable (5,2)-method with numerical or analytical computation of the Jacobi matrix. The user must provide a routine for this computation.";
 			// Exactly five argument slots; the order is significant because slot 0 is the output
 			// and slot 4 the flags.
-			arginfo2 = (arginfo = new SMath.Manager.ArgumentInfo[5]);
+			arginfo = new SMath.Manager.ArgumentInfo[5];
 
 			arginfo[0] = new SMath.Manager.ArgumentInfo(SMath.Manager.ArgumentSections.SectionOut);
 			arginfo[1] = new SMath.Manager.ArgumentInfo(SMath.Manager.ArgumentSections.SectionIn);

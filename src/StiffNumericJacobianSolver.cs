@@ -38,11 +38,10 @@ namespace IntelODESolverLibrary
 		{
 			string description = null;
 			SMath.Manager.ArgumentInfo[] arginfo = null;
-			SMath.Manager.ArgumentInfo[] arginfo2 = null;
 
 			description = "A specialized routine for solving stiff ODE systems using the implicit method based on L-stable (5,2)-method with the numerical Jacobi matrix, which is computed by the routine.";
 			// Five argument slots in fixed order: output first, three inputs, flags last.
-			arginfo2 = (arginfo = new SMath.Manager.ArgumentInfo[5]);
+			arginfo = new SMath.Manager.ArgumentInfo[5];
 
 			arginfo[0] = new SMath.Manager.ArgumentInfo(SMath.Manager.ArgumentSections.SectionOut);
 			arginfo[1] = new SMath.Manager.ArgumentInfo(SMath.Manager.ArgumentSections.SectionIn);
