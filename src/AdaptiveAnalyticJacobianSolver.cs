@@ -98,13 +98,8 @@ namespace IntelODESolverLibrary
 
         static AdaptiveAnalyticJacobianSolver()
 		{
-			int[] args_For_rkm9mka = null;
-
-			args_For_rkm9mka = new int[1];
-
 			// Argument count five, kept in step with the five ArgumentInfo entries.
-			args_For_rkm9mka[0] = 5;
-			AdaptiveAnalyticJacobianSolver.Arguments = args_For_rkm9mka;
+			AdaptiveAnalyticJacobianSolver.Arguments = new int[] { 5 };
 		}
 	}
 }

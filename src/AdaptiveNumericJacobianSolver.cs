@@ -96,13 +96,8 @@ namespace IntelODESolverLibrary
 
         static AdaptiveNumericJacobianSolver()
 		{
-			int[] args_For_rkm9mkn= null;
-
-			args_For_rkm9mkn = new int[1];
-
 			// Five arguments, matching the array built in GetTermInfo.
-			args_For_rkm9mkn[0] = 5;
-			AdaptiveNumericJacobianSolver.Arguments = args_For_rkm9mkn;
+			AdaptiveNumericJacobianSolver.Arguments = new int[] { 5 };
 		}
 	}
 }

@@ -97,13 +97,8 @@ namespace IntelODESolverLibrary
 
         static MersonExplicitSolver()
 		{
-			int[] args_For_rkm9st = null;
-
-			args_For_rkm9st = new int[1];
-
 			// Five arguments, kept equal to the five descriptors in GetTermInfo.
-			args_For_rkm9st[0] = 5;
-			MersonExplicitSolver.Arguments = args_For_rkm9st;
+			MersonExplicitSolver.Arguments = new int[] { 5 };
 		}
 	}
 }

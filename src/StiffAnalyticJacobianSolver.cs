@@ -101,14 +101,9 @@ namespace IntelODESolverLibrary
 
         static StiffAnalyticJacobianSolver()
 		{
-			int[] args_For_mk52lfa = null;
-
-			args_For_mk52lfa = new int[1];
-
 			// Five matches the argument count described in GetTermInfo; keep them equal when
 			// changing the signature.
-			args_For_mk52lfa[0] = 5;
-			StiffAnalyticJacobianSolver.Arguments = args_For_mk52lfa;
+			StiffAnalyticJacobianSolver.Arguments = new int[] { 5 };
 		}
 	}
 }

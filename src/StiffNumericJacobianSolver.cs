@@ -98,13 +98,8 @@ namespace IntelODESolverLibrary
 
         static StiffNumericJacobianSolver()
 		{
-			int[] args_For_mk52lfn = null;
-
-			args_For_mk52lfn = new int[1];
-
 			// Must equal the five argument slots declared in GetTermInfo.
-			args_For_mk52lfn[0] = 5;
-			StiffNumericJacobianSolver.Arguments = args_For_mk52lfn;
+			StiffNumericJacobianSolver.Arguments = new int[] { 5 };
 		}
 	}
 }
